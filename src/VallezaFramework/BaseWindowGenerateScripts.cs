@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace VallezaFramework
+{
+    // Stands for the editor's code generator's output for a window; it does no work at run time.
+    public class BaseWindowGenerateScripts : MonoBehaviour
+    {
+    }
+}
