@@ -11,7 +11,7 @@ namespace UnityEngine
     /// <summary>The host's part of the engine: the clock, the frame step and the report.</summary>
     public static class Engine
     {
-        static double now;
+        internal static double now;
         static readonly List<MonoBehaviour> unstarted = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<(double due, Action continuation)> delays = new List<(double, Action)>();
@@ -19,8 +19,6 @@ namespace UnityEngine
         /// <summary>What a person would see and hear, each line with the clock time.</summary>
         public static readonly List<string> Log = new List<string>();
         public static event Action<string> Reported;
-
-        public static float Time => (float)now;
 
         /// <summary>Starts an empty engine at time 0.</summary>
         public static void Reset()
@@ -88,7 +86,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float time => Engine.Time;
+        public static float time => (float)Engine.now;
     }
 
     public class Object
