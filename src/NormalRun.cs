@@ -121,11 +121,11 @@ public class NormalRun : BaseWindow
 
 	void OnLiquidEnter()
 	{
+		// Focusing the button turns the blink off and leaves the selected image showing.
+		liquidCoroutine = StartCoroutine(SetLiquidHighLightTask(false));
 		DisPlayObj(true, _liquidSelect);
 		DisPlayObj(false, _liquidNoSelect);
 		DisPlayObj(false, _liquidHighLight);
-		// Focusing the button turns the blink off and leaves the selected image showing.
-		liquidCoroutine = StartCoroutine(SetLiquidHighLightTask(false));
 	}
 
 	void OnLiquidExit()
@@ -174,10 +174,10 @@ public class NormalRun : BaseWindow
 
 	void OnGasEnter()
 	{
+		gasCoroutine = StartCoroutine(SetGasHighLightTask(false));
 		DisPlayObj(true, _gasSelect);
 		DisPlayObj(false, _gasNoSelect);
 		DisPlayObj(false, _gasHighLight);
-		gasCoroutine = StartCoroutine(SetGasHighLightTask(false));
 	}
 
 	void OnGasExit()

@@ -73,7 +73,9 @@ public class JobTests
         Assert.False(Shown(host, "LiquidHighLight"));
         Assert.False(Shown(host, "shzt_lout"));
 
-        Do(host, "focus Liquid", "release Liquid", "wait 0.3");
+        Do(host, "focus Liquid");
+        Assert.True(Shown(host, "LiquidSelect") && !Shown(host, "LiquidNoSelect"));
+        Do(host, "release Liquid", "wait 0.3");
         Assert.True(Shown(host, "tx6"));
         Assert.Equal(1, Count("tx61 plays animation \"2 1\""));
         Assert.Equal("Liquid is not shown", host.Gesture("release Liquid"));
@@ -86,7 +88,9 @@ public class JobTests
         Do(host, "wait 0.4");
         Assert.True(Shown(host, "Gas"));
 
-        Do(host, "focus Gas", "release Gas", "wait 0.3");
+        Do(host, "focus Gas");
+        Assert.True(Shown(host, "GasSelect") && !Shown(host, "GasNoSelect"));
+        Do(host, "release Gas", "wait 0.3");
         Assert.True(Shown(host, "tx1"));
         Assert.False(Shown(host, "Gas"));
         Do(host, "wait 3");
