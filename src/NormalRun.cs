@@ -47,7 +47,7 @@ public class NormalRun : BaseWindow
 		_returnPressableButtonHoloLens2.ButtonReleased.AddListener(OnReturnRelease);
 
 		// The liquid and gas buttons handle both gaze focus and touch presses through one helper,
-		// while the return button is wired by hand below.
+		// while the return button is wired by hand above.
 		MRTKButtonListener.AddListener(_liquidInteractable, _liquidPressableButtonHoloLens2, OnLiquidEnter, OnLiquidExit, OnLiquidPressed, OnLiquidRelease);
 		MRTKButtonListener.AddListener(_gasInteractable, _gasPressableButtonHoloLens2, OnGasEnter, OnGasExit, OnGasPressed, OnGasRelease);
 
@@ -193,9 +193,8 @@ public class NormalRun : BaseWindow
 
 	IEnumerator SetLiquidHighLightTask(bool isOn)
 	{
-		// Stopping the stored coroutine here ends the previous blink loop, but by then the field
-		// already points to this new routine, so starting twice in one frame can leave an older
-		// loop running.
+		// Stopping the stored coroutine here ends the previous blink loop: the field still holds
+		// it, because StartCoroutine runs this routine up to its first yield before it returns.
 		if (liquidCoroutine != null)
 			StopCoroutine(liquidCoroutine);
 		if (isOn)

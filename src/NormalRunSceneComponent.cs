@@ -25,7 +25,7 @@ public class NormalRunSceneComponent : SceneComponent
 	{
 		DisplayEntity(true, "tx6");
 		GetEntity<Animator>("tx61").Play("2 1");
-		// Each task fires once after its delay in seconds, counted from the press. Names must
+		// Each task fires once after its delay in seconds, counted from this call. Names must
 		// match the DeleteTask calls in OnEnd, or a task left waiting will fire after the screen
 		// has been left.
 		AddTask("EnterDrity1", 1.7f, 1, null, null, () =>
